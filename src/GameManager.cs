@@ -111,6 +111,8 @@ public class GameManager : MonoBehaviour
         CurrentUnlockedLevels = PlayerPrefs.GetInt("LevelsUnlocked");
         isCutSceneLevelFirstTime = PlayerPrefsX.GetBool("FirstTimeCutScene", true);
         isHomeBaseLevelFirstTime = PlayerPrefsX.GetBool("FirstTimeHomeBase", true);
+        for (int i = 0; i < CharacterMeshes.Length; i++) CharacterMeshes[i].SetActive(i == CharacterSelect.SelectedCharacterIndex);
+        for (int i = 0; i < CharacterHairProps.Length; i++) CharacterHairProps[i].SetActive(i == CharacterSelect.SelectedCharacterIndex);
 
         // PS must be set before StoreAllWeapons, which reads its weapon arrays.
         PS = player.GetComponent<PlayerScript>();
@@ -233,7 +235,7 @@ public class GameManager : MonoBehaviour
     {
         if (currentItem)
         {
-            if (currentItem.Item_Type == vHealthItem.ItemType.Health)
+            if (currentItem.Item_Type == vHealthItem.ItemType.Drink_Item)
             {
                 vCharacter vChar = player.GetComponent<vCharacter>();
                 float NewHealth =vChar.currentHealth + currentItem.value;

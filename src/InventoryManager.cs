@@ -259,7 +259,7 @@ public class InventoryManager : MonoBehaviour
 
 				BPI_WSV_Content.AddItemPanel(backPackItems.BPI_Weapons[i].W_ID, GM.AllWeapons[i].GetComponent<PlayerWeaponScript>().W_Icon, BPI_ItemButtonPrefab, BackpackItem_Panel.ButtonItemType.WeaponItem);
 
-				if(backPackItems.BPI_Weapons[i].W_isUnlocked = true)
+				if(backPackItems.BPI_Weapons[i].W_isUnlocked == true)
 				{
 					BPI_WSV_Content.ItemPanels[i].ItemButton.interactable = true;
 				}
@@ -278,7 +278,7 @@ public class InventoryManager : MonoBehaviour
 
 				BPI_WSV_Content.AddItemPanel(backPackItems.BPI_Weapons[i].W_ID, GM.AllWeapons[i].GetComponent<PlayerAttackCheck>().W_Icon, BPI_ItemButtonPrefab, BackpackItem_Panel.ButtonItemType.WeaponItem);
 
-				if(backPackItems.BPI_Weapons[i].W_isUnlocked = true)
+				if(backPackItems.BPI_Weapons[i].W_isUnlocked == true)
 				{
 					BPI_WSV_Content.ItemPanels[i].ItemButton.interactable = true;
 				}
@@ -468,7 +468,7 @@ public class InventoryManager : MonoBehaviour
 
 	public void IncreaseResourceAmount(int _ID, int _Value, CollectResource.CollectedResourceType _CRT)
 	{
-		if(_CRT == CollectResource.CollectedResourceType.resource)
+		if(_CRT == CollectResource.CollectedResourceType.ResourceItem)
 		{
 			backPackResources[_ID].ResouceQuantity += _Value;
 			BPRSV_Content.UpdateQuantity(_ID, backPackResources[_ID].ResouceQuantity);
@@ -490,7 +490,7 @@ public class InventoryManager : MonoBehaviour
 
 	public void DecreaseResourceAmount(int _ID, int _Value, CollectResource.CollectedResourceType _CRT)
 	{
-		if(_CRT == CollectResource.CollectedResourceType.resource)
+		if(_CRT == CollectResource.CollectedResourceType.ResourceItem)
 		{
 			if(backPackResources[_ID].ResouceQuantity > 0)
 			{

@@ -47,6 +47,7 @@ public class MapManager : MonoBehaviour
         PA_CurrentLevel = HomeBaseButton.GetComponent<LevelManager>();
         PA_CurrentLevel.PlayerIsHere = true;
         UpdateMapLevels();
+        ConsoliAds.onRewardedVideoAdCompletedEvent += RewardedVideoCompleteAction;
     }
 
     public void UpdateMapLevels()
@@ -236,7 +237,7 @@ public class MapManager : MonoBehaviour
 
     public void PrivacyPolicyButtonAction()
     {
-        SurvivalStatusManager.UniversalInstance.CurrentGameManager.uicontroller.MoreAppsAction();
+        SurvivalStatusManager.UniversalInstance.CurrentGameManager.uicontroller.PrivacyPolicyAction();
     }
 
     public void SwitchCreditsPanelState()

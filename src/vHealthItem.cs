@@ -1,5 +1,4 @@
 using UnityEngine;
-using Invector.vCharacterController.vActions;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Invector;
