@@ -96,7 +96,6 @@ namespace UnityEngine
         static void Set(string key, string value)
         {
             Values[key] = value;
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(FilePath, values.Select(p => p.Key + "\t" + p.Value));
         }
 
@@ -127,8 +126,10 @@ namespace UnityEngine
         {
             get
             {
-                return dataPath ?? Environment.GetEnvironmentVariable("GAME_DATA_DIR")
+                string path = dataPath ?? Environment.GetEnvironmentVariable("GAME_DATA_DIR")
                     ?? Path.Combine(Directory.GetCurrentDirectory(), "save");
+                Directory.CreateDirectory(path);
+                return path;
             }
             set { dataPath = value; }
         }
