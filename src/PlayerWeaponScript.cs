@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class PlayerWeaponScript : MonoBehaviour
 {
@@ -31,25 +32,21 @@ public class PlayerWeaponScript : MonoBehaviour
 
     public void Fire()
     {
-        if (roundLeft > 0)
-        {
-            GameManager gm = SurvivalStatusManager.UniversalInstance.CurrentGameManager;
-            roundLeft--;
-            gm.uicontroller.gunAmmo_Count_UI.text = roundLeft.ToString();
-            if (gm.PS.currentFireTarget)
-            {
-                gm.PS.currentFireTarget.GetComponent<HealthManager>().TakeDamage(damage);
-            }
-        }
+        SpendRound(SurvivalStatusManager.UniversalInstance.CurrentGameManager.uicontroller.gunAmmo_Count_UI);
     }
 
     public void ThrowBladeAttack(float distance)
+    {
+        SpendRound(SurvivalStatusManager.UniversalInstance.CurrentGameManager.uicontroller.throw_Count_UI);
+    }
+
+    void SpendRound(Text countText)
     {
         if (roundLeft > 0)
         {
             GameManager gm = SurvivalStatusManager.UniversalInstance.CurrentGameManager;
             roundLeft--;
-            gm.uicontroller.throw_Count_UI.text = roundLeft.ToString();
+            countText.text = roundLeft.ToString();
             if (gm.PS.currentFireTarget)
             {
                 gm.PS.currentFireTarget.GetComponent<HealthManager>().TakeDamage(damage);
