@@ -20,10 +20,7 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public float radius = 0.5f, height = 2f;
-    }
+    public class CapsuleCollider : Collider { }
 
     public class Collision
     {
@@ -97,12 +94,7 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public class TrailRenderer : Renderer { }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-    }
+    public class ParticleSystem : Component { }
 
     public class Light : Behaviour
     {
@@ -114,12 +106,10 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public void SetColor(string property, Color value) { colors[property] = value; }
-        public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : Color.white; }
     }
 
     public class Sprite : Object
     {
-        public Sprite() { name = "Sprite"; }
         public Sprite(string name) { this.name = name; }
     }
 
@@ -146,7 +136,6 @@ namespace UnityEngine
         }
 
         public void Play() { startedAt = Time.timeDouble; }
-        public void Stop() { startedAt = -1; }
         public void PlayOneShot(AudioClip oneShot) { }
     }
 
@@ -173,9 +162,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
     }
 
     public class AnimationClip : Object
@@ -188,14 +175,12 @@ namespace UnityEngine
         public string name;
         public AnimationClip clip;
         public float speed = 1f;
-        public float length { get { return clip.length; } }
     }
 
     public class Animation : Behaviour, IEnumerable
     {
         readonly List<AnimationState> states = new List<AnimationState>();
         public AnimationClip clip;
-        double endsAt = -1;
 
         public void AddClip(AnimationClip newClip, string newName)
         {
@@ -204,17 +189,7 @@ namespace UnityEngine
             if (clip == null) clip = newClip;
         }
 
-        public AnimationState this[string stateName] { get { return states.FirstOrDefault(s => s.name == stateName); } }
-
-        public bool Play()
-        {
-            if (clip == null) return false;
-            AnimationState s = states.FirstOrDefault(x => x.clip == clip);
-            endsAt = Time.timeDouble + clip.length / (s != null && s.speed > 0 ? s.speed : 1f);
-            return true;
-        }
-
-        public bool isPlaying { get { return Time.timeDouble < endsAt; } }
+        public bool Play() { return clip != null; }
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
     }
 

@@ -87,7 +87,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -158,16 +157,6 @@ namespace UnityEngine
             foreach (Transform child in transform.children) child.gameObject.Collect(found, includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         public static GameObject Find(string name)
         {
             return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
@@ -186,11 +175,9 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public bool CompareTag(string t) { return owner.tag == t; }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component
@@ -208,8 +195,6 @@ namespace UnityEngine
                     Engine.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class YieldInstruction { }
@@ -257,22 +242,9 @@ namespace UnityEngine
             foreach (Coroutine c in Engine.routines.Where(r => r.owner == (object)this && r.methodName == methodName)) c.done = true;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.routines.Where(r => r.owner == (object)this)) c.done = true;
-        }
-
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.PendingInvoke(this, methodName, Time.time + time)); }
 
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
-
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == (object)this && i.method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// <summary>Copies a hierarchy as Instantiate does: components with their field values, and
@@ -338,7 +310,7 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(CopyValue(item, map));
                 return copy;
             }
-            if ((value.GetType().Attributes & TypeAttributes.Serializable) != 0 || value is Events.UnityEvent)
+            if (value.GetType().IsDefined(typeof(SerializableAttribute), false) || value is Events.UnityEvent)
             {
                 object copy = Activator.CreateInstance(value.GetType(), true);
                 CopyFields(value, copy, map);

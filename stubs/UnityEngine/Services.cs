@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get { return Engine.FrameStep; } }
         public static float time { get { return (float)timeDouble; } }
         public static float unscaledTime { get { return (float)unscaledTimeDouble; } }
         public static int frameCount { get; private set; }
@@ -101,7 +100,6 @@ namespace UnityEngine
 
         public static IEnumerable<string> AllKeys { get { return Values.Keys.ToArray(); } }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static string GetValue(string key) { return Values.TryGetValue(key, out string v) ? v : null; }
 
         public static int GetInt(string key, int defaultValue = 0)
         {
@@ -115,7 +113,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static void Save() { }
     }
 
     public static class Application
@@ -156,13 +153,11 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1280, height = 720;
-        public static bool fullScreen;
 
-        public static void SetResolution(int w, int h, bool full)
+        public static void SetResolution(int w, int h, bool fullscreen)
         {
             width = w;
             height = h;
-            fullScreen = full;
         }
     }
 

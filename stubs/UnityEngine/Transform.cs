@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform: positions add up along the parent chain, Euler angles are kept
 // as they are set (no rotation of children, no scaling of positions). Own code.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
@@ -40,9 +39,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentTransform ? parentTransform.root : this; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 position
         {
