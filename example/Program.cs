@@ -159,6 +159,10 @@ public static class Host
         {
             Console.WriteLine(go.name + " has no Button");
         }
+        else if (!go.activeInHierarchy)
+        {
+            Console.WriteLine(go.name + " is not shown");
+        }
         else if (!b.interactable)
         {
             Console.WriteLine(go.name + " is not interactable");

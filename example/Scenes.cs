@@ -494,7 +494,7 @@ public static class Scenes
         Add<Camera>(minimap);
         Add<GUIManager>(minimap).enabled = index != 2;
         gm.player_Cam = Root("PlayerCamera", 0, 10, -8);
-        Add<Camera>(gm.player_Cam).enabled = false;
+        Add<Camera>(gm.player_Cam).enabled = index == 1;
         Add<AudioListener>(gm.player_Cam).enabled = index != 0;
         gm.car_Cam = Root("CarCamera", 10, 8, -8);
         Add<Camera>(gm.car_Cam).enabled = false;
@@ -617,6 +617,8 @@ public static class Scenes
             ("Shop_Drink", vHealthItem.ItemType.Drink_Item, 25f, 50f, 0),
             ("Shop_LockPick", vHealthItem.ItemType.LockPick, 1f, 20f, 0),
             ("Shop_melee_Knife", vHealthItem.ItemType.MeleeWeapon, 0f, 100f, 1),
+            ("Shop_melee_Axe", vHealthItem.ItemType.MeleeWeapon, 0f, 120f, 2),
+            ("Shop_melee_PickAxe", vHealthItem.ItemType.MeleeWeapon, 0f, 120f, 3),
             ("Shop_throwable_ThrowingKnife", vHealthItem.ItemType.ThrowWeapon, 0f, 25f, 0),
             ("Shop_ranged_Pistol", vHealthItem.ItemType.RangedWeapon, 0f, 150f, 0),
         };

@@ -4,6 +4,14 @@ public class HomebaseManager : MonoBehaviour
 {
     public GameObject[] UpgradeObjects;
 
+    void Start()
+    {
+        for (int i = 0; i < PlayerPrefs.GetInt("BaseUpgradeLevel", 0); i++)
+        {
+            UpgradeObjects[i].SetActive(true);
+        }
+    }
+
     public void UpgradeHomeBase(int _ID)
     {
         PlayerPrefs.SetInt("BaseUpgradeLevel", _ID);

@@ -50,6 +50,11 @@ public class MapManager : MonoBehaviour
         ConsoliAds.onRewardedVideoAdCompletedEvent += RewardedVideoCompleteAction;
     }
 
+    void OnDestroy()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCompleteAction;
+    }
+
     public void UpdateMapLevels()
     {
         LevelsUnlocked = PlayerPrefs.GetInt("LevelsUnlocked", 0);

@@ -255,6 +255,7 @@ public class MiscInventoryManager : MonoBehaviour
             IM.DecreaseResourceAmount(1, 5);
             IM.DecreaseResourceAmount(7, 2);
         }
+        EnableUpgradeButtons();
     }
     #endregion
 }

@@ -47,6 +47,7 @@ public class PlayerWeaponScript : MonoBehaviour
             GameManager gm = SurvivalStatusManager.UniversalInstance.CurrentGameManager;
             roundLeft--;
             countText.text = roundLeft.ToString();
+            SurvivalStatusManager.UniversalInstance.IM.DecreaseResourceAmount(A_ID, 1, CollectResource.CollectedResourceType.AmmoItem);
             if (gm.PS.currentFireTarget)
             {
                 gm.PS.currentFireTarget.GetComponent<HealthManager>().TakeDamage(damage);

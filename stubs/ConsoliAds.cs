@@ -1,5 +1,5 @@
 // Stand-in for the ConsoliAds ad service: it shows no ad and pays nothing. Each request prints one
-// line; after a rewarded video the completed event reaches the subscribers that still exist.
+// line; after a rewarded video it raises the completed event.
 using System;
 
 namespace ConsoliDLL
@@ -28,13 +28,6 @@ public class ConsoliAds
     public void ShowRewardedVideo(ConsoliDLL.ConsoliAdsVideoState state)
     {
         Console.WriteLine("[ad] rewarded video " + state);
-        if (onRewardedVideoAdCompletedEvent == null) return;
-        foreach (Action h in onRewardedVideoAdCompletedEvent.GetInvocationList())
-        {
-            if (h.Target is UnityEngine.Object o && !o)
-                onRewardedVideoAdCompletedEvent -= h;
-            else
-                h();
-        }
+        onRewardedVideoAdCompletedEvent?.Invoke();
     }
 }

@@ -70,7 +70,9 @@ public class CombatTests : GameTest
     [Fact]
     public void MeleeHitsWhileSwingingAndThrowsWaitForTheLastOne()
     {
-        Run("load 3", "wait 1", "send Axe UnlockThisWeapon", "send ThrowingKnife UnlockThisWeapon", "send GameManager Switch_MeleeWeapon",
+        Run("load 3", "wait 1");
+        BuyMelee("Axe");
+        Run("send ThrowingKnife UnlockThisWeapon", "send GameManager Switch_MeleeWeapon",
             "send GameManager Switch_MeleeWeapon", "send GameManager Switch_ThrowableWeapon", "send GameManager MeleeAttackStart",
             "send Player SetMeleeHittingTrue", "enter Axe Enemy1", "enter Axe Enemy1", "enter Axe Enemy1", "enter Axe Enemy1");
         Assert.True(Get<TrailRenderer>("Axe/Trail").enabled);

@@ -34,6 +34,9 @@ public abstract class GameTest : IDisposable
         foreach (string line in lines) Host.Execute(line);
     }
 
+    /// <summary>Buys a melee weapon (Axe, PickAxe) in the shop, as a player does.</summary>
+    protected void BuyMelee(string weapon) { Run("send GameManager AddCash 120", "enter Player Shop_melee_" + weapon, "press BuyButton"); }
+
     protected static GameObject Find(string path) { return Host.Find(path); }
     protected static T Get<T>(string path) { return Host.Find(path).GetComponent<T>(); }
     protected static string TextOf(string path) { return Get<Text>(path).text; }

@@ -10,7 +10,7 @@ public class MapTests : GameTest
     [Fact]
     public void WalkAndFastTravelAcrossTheMap()
     {
-        Run("load 3", "wait 7", "send GameManager LevelComplete_Direct 0", "wait 1.1", "press MapButton", "press StoryLevel5");
+        Run("load 3", "wait 7", "send GameManager LevelComplete_Direct 0", "wait 1.1", "press LevelCompletePanel/RestartButton", "wait 7", "press MapButton", "press StoryLevel5");
         Assert.Contains("StoryLevel5 is not interactable", Output.ToString());
         Assert.False(Active("LevelDetailPanelRoot"));
         Run("press StoryLevel4");
@@ -64,7 +64,7 @@ public class MapTests : GameTest
         Assert.False(Active("MapUIPanel"));
         Assert.True(gm);
         SurvivalStatusManager ssm = SurvivalStatusManager.UniversalInstance;
-        Run("press ReplayCutSceneButton", "wait 0.1");
+        Run("send GameManager SwitchMapPanel", "press ReplayCutSceneButton", "wait 0.1");
         Assert.Equal(1, PlayerPrefs.GetInt("FirstTimeCutScene"));
         Assert.Equal(0, Scene());
         Assert.NotSame(ssm, SurvivalStatusManager.UniversalInstance);

@@ -9,9 +9,11 @@ public class SurvivalTests : GameTest
 
     void TreeAndRock()
     {
-        Run("send Axe UnlockThisWeapon", "send PickAxe UnlockThisWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager Switch_MeleeWeapon",
-            "send GameManager MeleeAttackStart", "send Player SetMeleeHittingTrue", "enter Axe Tree", "enter Axe Tree", "enter Axe Tree",
-            "send GameManager Switch_MeleeWeapon", "enter PickAxe Rock", "enter PickAxe Rock", "enter PickAxe Rock", "wait 2.1");
+        BuyMelee("Axe");
+        BuyMelee("PickAxe");
+        Run("send GameManager Switch_MeleeWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager MeleeAttackStart", "send Player SetMeleeHittingTrue",
+            "enter Player Tree", "enter Axe Tree", "enter Axe Tree", "enter Axe Tree",
+            "send GameManager Switch_MeleeWeapon", "enter Player Rock", "enter PickAxe Rock", "enter PickAxe Rock", "enter PickAxe Rock", "wait 2.1");
     }
 
     [Fact]
@@ -101,7 +103,7 @@ public class SurvivalTests : GameTest
     }
 
     [Fact]
-    public void HomeBaseUpgradeTakesResourcesAndLevelTwoWaitsForProgress()
+    public void HomeBaseUpgradeTakesResourcesOnceLevelTwoWaitsAndBuiltLevelsStay()
     {
         Run("load 1", "wait 1", "enter Player ScrapPile", "send UIController ExtractItem true", "wait 5.2");
         TreeAndRock();
@@ -112,7 +114,7 @@ public class SurvivalTests : GameTest
         Assert.Equal("6", Res(7));
         Assert.True(On("UpgradeLvl_1"));
         Assert.False(On("UpgradeLvl_2"));
-        Run("press UpgradeLvl_2", "press UpgradeLvl_1");
+        Run("press UpgradeLvl_2", "press UpgradeLvl_1", "press UpgradeLvl_1");
         Assert.True(Active("BaseUpgrade_1"));
         Assert.False(Active("BaseUpgrade_2"));
         Assert.Equal("5", Res(0));
@@ -121,5 +123,8 @@ public class SurvivalTests : GameTest
         Run("send GameManager OpenHomeBaseUpgradePanel");
         Assert.False(On("UpgradeLvl_1"));
         Assert.True(Active("UpgradeLvl_1_Check"));
+        Restart();
+        Run("load 1", "wait 0.1");
+        Assert.True(Active("BaseUpgrade_1"));
     }
 }

@@ -11,7 +11,7 @@ public class WorldTests : GameTest
     static string Item(int i) { return TextOf("BPI_CSV_Content/BackpackItem_Panel(Clone)#" + i + "/C_CountBG/C_CountText"); }
     static Animator Anim() { return Get<Animator>("Player"); }
     static bool Idle() { return Anim().GetCurrentAnimatorStateInfo(0).IsName("Free Movement"); }
-    void Swing(string w) { Run("send " + w + " UnlockThisWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager MeleeAttackStart", "send Player SetMeleeHittingTrue"); }
+    void Swing(string w) { BuyMelee(w); Run("send GameManager Switch_MeleeWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager MeleeAttackStart", "send Player SetMeleeHittingTrue"); }
     void Hit(string w, string r, int n) { Run("enter Player " + r); for (int i = 0; i < n; i++) Run("enter " + w + " " + r); }
 
     [Fact]
@@ -93,7 +93,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void HoldingExtractionFillsTheBarAndCollects()
+    public void HoldingExtractionFillsTheBarAndCollectsOnce()
     {
         Run("load 3", "wait 1", "enter Player ScrapPile", "send UIController ExtractItem true", "wait 2");
         Assert.True(Active("LoadingPanel"));
@@ -103,6 +103,8 @@ public class WorldTests : GameTest
         Assert.True(!Active("LoadingPanel") && !Active("ItemExtractionButton"));
         Run("wait 2.1");
         Assert.True(Active("ScrapPile") && !Get<Collider>("ScrapPile").enabled);
+        Run("enter Player ScrapPile");
+        Assert.False(Active("ItemExtractionButton"));
     }
 
     [Fact]

@@ -81,6 +81,7 @@ namespace UnityEngine
 
         public static void Trigger(GameObject a, GameObject b, bool enter)
         {
+            if (ColliderOff(a) || ColliderOff(b)) return;
             string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
             Deliver(a, message, b.GetComponent<Collider>());
             Deliver(b, message, a.GetComponent<Collider>());
@@ -88,6 +89,7 @@ namespace UnityEngine
 
         public static void Collide(GameObject a, GameObject b, bool enter)
         {
+            if (ColliderOff(a) || ColliderOff(b)) return;
             string message = enter ? "OnCollisionEnter" : "OnCollisionExit";
             Deliver(a, message, new Collision(b));
             Deliver(b, message, new Collision(a));
@@ -111,6 +113,13 @@ namespace UnityEngine
         {
             if (!go.activeInHierarchy) return;
             foreach (Component c in go.components.ToArray()) if (c) Send(c, message, argument);
+        }
+
+        // Unity sends no trigger or collision message through a disabled collider.
+        static bool ColliderOff(GameObject go)
+        {
+            Collider c = go.GetComponent<Collider>();
+            return c != null && !c.enabled;
         }
 
         static bool Runs(MonoBehaviour b) { return b && b.awake && b.enabled && b.gameObject.activeInHierarchy; }

@@ -120,6 +120,7 @@ namespace UnityEngine
         internal void RemoveComponent(Component c)
         {
             if (c is Behaviour b && activeInHierarchy && b.enabled) Engine.Send(c, "OnDisable");
+            if (c is MonoBehaviour m && m.awake) Engine.Send(c, "OnDestroy");
             c.destroyed = true;
             components.Remove(c);
         }
@@ -128,7 +129,11 @@ namespace UnityEngine
         {
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyTree();
             if (activeInHierarchy) Engine.Deactivate(this);
-            foreach (Component c in components) c.destroyed = true;
+            foreach (Component c in components)
+            {
+                if (c is MonoBehaviour m && m.awake) Engine.Send(c, "OnDestroy");
+                c.destroyed = true;
+            }
             destroyed = true;
             if (transform.parent) transform.parent.children.Remove(transform);
             Engine.objects.Remove(this);
