@@ -47,6 +47,8 @@ public class EffectsTests : GameTest
     [Fact]
     public void ScreenshotsOnKKeepTheirNumberAcrossRuns()
     {
+        string folder = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(Application.persistentDataPath);
         try
         {
             Run("key K", "key K");
@@ -61,7 +63,7 @@ public class EffectsTests : GameTest
         }
         finally
         {
-            for (int i = 1; i <= 3; i++) File.Delete("Screenshot" + i + ".png");
+            Directory.SetCurrentDirectory(folder);
         }
     }
 

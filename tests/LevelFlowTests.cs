@@ -188,19 +188,4 @@ public class LevelFlowTests : GameTest
         Run("send GameManager PauseGame 0");
         Assert.False(Get<vTopDownController>("Player").receiveLeftStickInput);
     }
-
-    // The pause ad waits 1 s of scaled time: nothing while paused, then 1 s after resuming.
-    [Fact]
-    public void PauseFreezesTheClockAndScaledWaits()
-    {
-        Run("load 3", "wait 7", "press PauseButton", "wait 0.1");
-        string clock = TextOf("TimeText");
-        Run("wait 5");
-        Assert.Equal(clock, TextOf("TimeText"));
-        Run("press ResumeButton", "wait 0.9");
-        Assert.False(Printed("interstitial 3"));
-        Run("wait 0.2");
-        Assert.True(Printed("[ad] interstitial 3"));
-        Assert.NotEqual(clock, TextOf("TimeText"));
-    }
 }

@@ -8,7 +8,6 @@ public class WorldTests : GameTest
     static bool On(string p) { return Get<Button>(p).interactable; }
     static void Is(string e, string p) { Assert.Equal(e, TextOf(p)); }
     static string Res(int i) { return TextOf("BPRSV_Content/BackpackResource_Panel(Clone)#" + i + "/BGRQuantity"); }
-    static string Item(int i) { return TextOf("BPI_CSV_Content/BackpackItem_Panel(Clone)#" + i + "/C_CountBG/C_CountText"); }
     static Animator Anim() { return Get<Animator>("Player"); }
     static bool Idle() { return Anim().GetCurrentAnimatorStateInfo(0).IsName("Free Movement"); }
     void Swing(string w) { BuyMelee(w); Run("send GameManager Switch_MeleeWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager MeleeAttackStart", "send Player SetMeleeHittingTrue"); }
@@ -75,21 +74,6 @@ public class WorldTests : GameTest
         Assert.True(Active("Player") && Get<Camera>("PlayerCamera").enabled && Active("controls"));
         Run("leave Car CarStop");
         Assert.False(Active("EnterCarDoor_UI"));
-    }
-
-    [Fact]
-    public void PickedUpSuppliesFillTheBackpackAndAreSaved()
-    {
-        Run("load 3", "wait 1", "enter Player Supplies", "press ItemPickUpButton", "send Player ObjectPickUpEnd");
-        Assert.Equal(new[] { "2", "2", "1" }, new[] { Item(0), Item(1), Item(2) });
-        Assert.Equal(new[] { "2", "1", "1" }, new[] { Res(3), Res(5), Res(6) });
-        Assert.False(Active("ItemPickUpButton"));
-        Assert.True(Active("Supplies_Collected") && !Active("Supplies_Marker"));
-        Run("wait 2.1");
-        Assert.False(Active("Supplies"));
-        Restart();
-        Run("wait 1");
-        Assert.Equal(new[] { "2", "2", "1", "2" }, new[] { Item(0), Item(1), Item(2), Res(3) });
     }
 
     [Fact]

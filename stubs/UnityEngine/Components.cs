@@ -45,7 +45,7 @@ namespace UnityEngine
                     if (!box.enabled) continue;
                     float d = Enter(ray, box);
                     if (d >= 0 && d <= maxDistance && d < hit.distance)
-                        hit = new RaycastHit { collider = box, distance = d, point = ray.origin + ray.direction * d };
+                        hit = new RaycastHit { collider = box, distance = d };
                 }
             }
             return hit.collider != null;

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return (float)timeDouble; } }
-        public static float unscaledTime { get { return (float)unscaledTimeDouble; } }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float step)
@@ -178,11 +177,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return Engine.objects.Where(o => o.transform.parent == null).ToArray();
-        }
     }
 
     public static class SceneManager

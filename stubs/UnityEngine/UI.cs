@@ -11,7 +11,6 @@ namespace UnityEngine.Events
         List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
@@ -33,7 +32,6 @@ namespace UnityEngine.UI
         float fill = 1f;
         public Sprite sprite;
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
-        public Color color = Color.white;
     }
 
     public class Button : Behaviour
