@@ -37,6 +37,12 @@ public abstract class GameTest : IDisposable
     /// <summary>Buys a melee weapon (Axe, PickAxe) in the shop, as a player does.</summary>
     protected void BuyMelee(string weapon) { Run("send GameManager AddCash 120", "enter Player Shop_melee_" + weapon, "press BuyButton"); }
 
+    /// <summary>Buys a melee weapon, switches to it (past the fists) and swings it.</summary>
+    protected void Swing(string w) { BuyMelee(w); Run("send GameManager Switch_MeleeWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager MeleeAttackStart", "send Player SetMeleeHittingTrue"); }
+
+    /// <summary>Walks up to a resource and hits it n times with the weapon.</summary>
+    protected void Hit(string w, string r, int n) { Run("enter Player " + r); for (int i = 0; i < n; i++) Run("enter " + w + " " + r); }
+
     protected static GameObject Find(string path) { return Host.Find(path); }
     protected static T Get<T>(string path) { return Host.Find(path).GetComponent<T>(); }
     protected static string TextOf(string path) { return Get<Text>(path).text; }

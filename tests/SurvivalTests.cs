@@ -9,11 +9,12 @@ public class SurvivalTests : GameTest
 
     void TreeAndRock()
     {
-        BuyMelee("Axe");
         BuyMelee("PickAxe");
-        Run("send GameManager Switch_MeleeWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager MeleeAttackStart", "send Player SetMeleeHittingTrue",
-            "enter Player Tree", "enter Axe Tree", "enter Axe Tree", "enter Axe Tree",
-            "send GameManager Switch_MeleeWeapon", "enter Player Rock", "enter PickAxe Rock", "enter PickAxe Rock", "enter PickAxe Rock", "wait 2.1");
+        Swing("Axe");
+        Hit("Axe", "Tree", 3);
+        Run("send GameManager Switch_MeleeWeapon");
+        Hit("PickAxe", "Rock", 3);
+        Run("wait 2.1");
     }
 
     [Fact]

@@ -10,8 +10,6 @@ public class WorldTests : GameTest
     static string Res(int i) { return TextOf("BPRSV_Content/BackpackResource_Panel(Clone)#" + i + "/BGRQuantity"); }
     static Animator Anim() { return Get<Animator>("Player"); }
     static bool Idle() { return Anim().GetCurrentAnimatorStateInfo(0).IsName("Free Movement"); }
-    void Swing(string w) { BuyMelee(w); Run("send GameManager Switch_MeleeWeapon", "send GameManager Switch_MeleeWeapon", "send GameManager MeleeAttackStart", "send Player SetMeleeHittingTrue"); }
-    void Hit(string w, string r, int n) { Run("enter Player " + r); for (int i = 0; i < n; i++) Run("enter " + w + " " + r); }
 
     [Fact]
     public void MovementHelpersWalkLockAnimateSwimAndShowBlockedAreas()
