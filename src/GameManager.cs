@@ -216,11 +216,12 @@ public class GameManager : MonoBehaviour
     public void CheckObjectives()
     {
         // Completion needs an exact match. A count that skips past levelEnemies never completes
-        // the level.
+        // the level. It completes once: later calls (AddCash) find the objective done.
         if (allKilledComplete)
         {
             if (enemiesDefeated == levelEnemies)
             {
+                allKilledComplete = false;
                 StartCoroutine("LevelComplete", 1);
             }
         }
@@ -240,11 +241,11 @@ public class GameManager : MonoBehaviour
                 vCharacter vChar = player.GetComponent<vCharacter>();
                 float NewHealth =vChar.currentHealth + currentItem.value;
               
-                // Health is bought only below max. The added value is not limited to maxHealth.
+                // Health is bought only below max and rises to maxHealth at most.
                 if (vChar.currentHealth < vChar.maxHealth)
                 {
                     HealthConsumed++;
-                    vChar.currentHealth += currentItem.value;
+                    vChar.currentHealth = Mathf.Min(NewHealth, vChar.maxHealth);
                     currentItem.hud.GetComponent<vHUDController>().GetHealth(vChar.currentHealth);
                     RemoveCash(currentItem.item_cost);
                   

@@ -194,9 +194,9 @@ public class InGameTimeManager : MonoBehaviour {
 
     private void UpdateWorldTime(){
 
-        WorldTimeHour = (int)((Mathf.Ceil(CurrentCycleTime / DayCycleLength * HoursPerDay) + DawnTimeOffSet) % HoursPerDay);
+        WorldTimeHour = (int)((Mathf.Floor(CurrentCycleTime / DayCycleLength * HoursPerDay) + DawnTimeOffSet) % HoursPerDay);
 
-        Minutes = (int)Mathf.Ceil((float)(CurrentCycleTime * (60f / TimePerHour))  % 60);
+        Minutes = (int)Mathf.Floor((float)(CurrentCycleTime * (60f / TimePerHour))  % 60);
 
         UpdateInventoryTime();
     }

@@ -380,7 +380,7 @@ public class PlayerScript : MonoBehaviour {
             else
             {
                 enemiesInSight.RemoveAt(enemiesInSight.IndexOf(enemies));
-                currentFireTarget = null;
+                if (currentFireTarget == enemies) currentFireTarget = null;
             }
 
         }
@@ -500,8 +500,7 @@ public class PlayerScript : MonoBehaviour {
             if (saz.currentTarget)
            {
                 _transform.LookAt(saz.currentTarget.transform);
-                if(saz.currentTarget.transform.localEulerAngles.y <= _transform.localEulerAngles.y + 90
-                            && saz.currentTarget.transform.localEulerAngles.y >= _transform.localEulerAngles.y - 90)
+                if(Mathf.Abs(Mathf.DeltaAngle(saz.currentTarget.transform.localEulerAngles.y, _transform.localEulerAngles.y)) <= 90)
                 {
                     KnockOutAttackStart();
                 }

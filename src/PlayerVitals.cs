@@ -113,11 +113,13 @@ public class PlayerVitals : MonoBehaviour
     //Sets the player's vitals when a consumable is used.
     public void SetPlayerVitals(int HealthValue, int HungerValue, int ThirstValue, int _ID) {
 
+        bool Consumed = false; // One item is used, however many vitals it restores.
+
         if (GM.vCScript.currentHealth > 0 && GM.vCScript.currentHealth < GM.vCScript.maxHealth)
         {
-            GM.vCScript.currentHealth += HealthValue;
+            GM.vCScript.currentHealth = Mathf.Min(GM.vCScript.currentHealth + HealthValue, GM.vCScript.maxHealth);
                 vHUDController.instance.Health_Filler.fillAmount = GM.vCScript.currentHealth / 100;
-            IM.DecreaseResourceAmount(_ID, 1, CollectResource.CollectedResourceType.ConsumableItem);
+            Consumed = true;
         }
         else {
             IM.WarningPanel.ResetFadeOut("Health is currently full.");
@@ -132,7 +134,7 @@ public class PlayerVitals : MonoBehaviour
                 CurrentHungerLevel = MaxHunger;
             }
 
-            IM.DecreaseResourceAmount(_ID, 1, CollectResource.CollectedResourceType.ConsumableItem);
+            Consumed = true;
         }
         else
         {
@@ -148,11 +150,16 @@ public class PlayerVitals : MonoBehaviour
                 CurrentThirstLevel = MaxThirst;
             }
 
-            IM.DecreaseResourceAmount(_ID, 1, CollectResource.CollectedResourceType.ConsumableItem);
+            Consumed = true;
         }
         else
         {
             IM.WarningPanel.ResetFadeOut("Player is not thirsty.");
+        }
+
+        if (Consumed)
+        {
+            IM.DecreaseResourceAmount(_ID, 1, CollectResource.CollectedResourceType.ConsumableItem);
         }
     }
 

@@ -142,8 +142,10 @@ public class ResourceCollectionItem : MonoBehaviour {
 		{
 			if (ResourceType == CollectionItemType.PickUpItem)
 			{
-				ActionButton.gameObject.SetActive(false);
-				ActionButton = null;
+				if (ActionButton) {
+					ActionButton.gameObject.SetActive(false);
+					ActionButton = null;
+				}
 
                 UIC.CurrentPickUpItem = null;
 			}

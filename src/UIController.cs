@@ -630,7 +630,7 @@ public class UIController : MonoBehaviour
 	}
 	IEnumerator AdCall_Pause()
 	{
-		yield return new WaitForSeconds(1f);
+		yield return new WaitForSecondsRealtime(1f);
 		ConsoliAds.Instance.ShowInterstitial(3);
 	}
 	IEnumerator AdCall_LevelComplete()

@@ -86,9 +86,8 @@ public class vHealthItem : MonoBehaviour {
 			}
 			if(Item_Type == ItemType.ThrowWeapon){
 				buyButton.SetActive(true);
-				// Cash is checked against the full price first, so a half-price refill is only
-				// offered when the player holds the whole item_cost.
-				if(gm.cashEarned<item_cost) {
+				// Cash is checked first, against half the price for an owned weapon's refill.
+				if(gm.cashEarned<(gm.player.GetComponent<PlayerScript>().ThrowWeaponPrefabs[buyid].isAvailable?item_cost/2:item_cost)) {
 					buyText.text="Need "+item_cost+" "+gm.Currency+" to buy";
 					buyButton.GetComponent<Button>().interactable=false;
 				}else{
@@ -115,9 +114,9 @@ public class vHealthItem : MonoBehaviour {
 			}
 			if(Item_Type == ItemType.RangedWeapon){
 				buyButton.SetActive(true);
-				// Same order as the throw weapon: the full-price cash check comes first, then
-				// ownership and rounds from RangedWeaponMeshes[buyid].
-				if(gm.cashEarned<item_cost) {
+				// Same order as the throw weapon: the cash check comes first, then ownership and
+				// rounds from RangedWeaponMeshes[buyid].
+				if(gm.cashEarned<(gm.player.GetComponent<PlayerScript>().RangedWeaponMeshes[buyid].isAvailable?item_cost/2:item_cost)) {
 					buyText.text="Need "+item_cost+" "+gm.Currency+" to buy";
 					buyButton.GetComponent<Button>().interactable=false;
 				}else{

@@ -67,7 +67,7 @@ public class BackpackTests : GameTest
     }
 
     [Fact]
-    public void UsingAConsumableWithNoneLeftWarns()
+    public void UsingAConsumableTakesOneAndWithNoneLeftWarns()
     {
         Run("load 3", "wait 1", Open);
         Press("CSV", 2);
@@ -75,8 +75,11 @@ public class BackpackTests : GameTest
         Is("You need more Medkit", "MessageText");
         Run("wait 2.1");
         Assert.False(Active("MessagePanel"));
-        Run(PickUp, "press ItemPickUpButton", "send Player ObjectPickUpEnd", "send GameManager PlayerHealthDamage 30", "wait 10", Use);
-        Is("Not Enough Consumables.", "MessageText");
+        Run(PickUp, "press ItemPickUpButton", "send Player ObjectPickUpEnd", "send GameManager PlayerHealthDamage 30", "wait 10");
+        Press("CSV", 1);
+        Is("1", P("CSV", 1) + "/C_CountBG/C_CountText");
+        Press("CSV", 2);
+        Is("0", P("CSV", 2) + "/C_CountBG/C_CountText");
         Assert.Equal(1f, Get<Image>("Health_Filler").fillAmount);
     }
 }

@@ -91,7 +91,10 @@ public class CombatTests : GameTest
     [Fact]
     public void SpecialAttackKnocksOutTheEnemyInTheZone()
     {
-        Run("load 3", "wait 1", "enter Enemy1 SpecialAttackZone", "send GameManager SpecialAttack");
+        Run("load 3", "wait 1");
+        // A step to the right: the player turns to 349° and still stands behind the enemy at 0°.
+        Find("Player").transform.position = new Vector3(1, 0, 0);
+        Run("enter Enemy1 SpecialAttackZone", "send GameManager SpecialAttack");
         Assert.False(Active("Enemy1/EnemyVision"));
         Assert.Null(Get<AICharacterControl>("Enemy1"));
         Assert.Null(Get<Rigidbody>("Enemy1"));

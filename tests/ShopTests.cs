@@ -40,30 +40,31 @@ public class ShopTests : GameTest
         Assert.True(Get<PlayerAttackCheck>("Knife").isAvailable);
     }
 
-    // Full price unlocks, "Rounds Full" refuses, a spent round offers a refill at half price.
+    // Full price unlocks, "Rounds Full" refuses, a spent round offers a refill at half price to a
+    // player who holds that half.
     [Fact]
     public void GunsAndThrowablesUnlockAtFullPriceAndRefillAtHalf()
     {
         string k = " Player Shop_throwable_ThrowingKnife", p = " Player Shop_ranged_Pistol";
-        Run("load 3", "wait 7", "send GameManager AddCash 500", "enter" + k);
+        Run("load 3", "wait 7", "send GameManager AddCash 40", "enter" + k);
         Assert.Equal("Buy for 25 $", Buy);
         Run("press BuyButton", "leave" + k, "wait 1.1", "enter" + k);
-        Assert.Equal("475$", Cash);
+        Assert.Equal("15$", Cash);
         Assert.Equal("Rounds Full", Buy);
         Assert.False(Get<Button>("BuyButton").interactable);
         Run("leave" + k, "send GameManager Switch_ThrowableWeapon", "send GameManager ThrowAttackStart", "send Player ThrowBladesFire", "enter" + k);
         Assert.Equal("Refill for 12.5", Buy);
-        Run("press BuyButton", "leave" + k, "enter" + p);
-        Assert.Equal("462.5$", Cash);
+        Run("press BuyButton", "leave" + k, "send GameManager AddCash 150", "enter" + p);
+        Assert.Equal("152.5$", Cash);
         Assert.Equal(5, Get<PlayerWeaponScript>("ThrowingKnife").roundLeft);
         Assert.Equal("Buy for 150 $", Buy);
-        Run("press BuyButton", "leave" + p, "wait 1.1", "enter" + p);
-        Assert.Equal("312.5$", Cash);
+        Run("press BuyButton", "leave" + p, "wait 1.1", "send GameManager AddCash 100", "enter" + p);
+        Assert.Equal("102.5$", Cash);
         Assert.Equal("Rounds Full", Buy);
         Run("leave" + p, "send GameManager Switch_RangedWeapon", "send GameManager Player_Firing", "wait 0.1", "send Player WeaponFire", "enter" + p);
         Assert.Equal("Refill for 75", Buy);
         Run("press BuyButton");
-        Assert.Equal("237.5$", Cash);
+        Assert.Equal("27.5$", Cash);
         Assert.Equal(12, Get<PlayerWeaponScript>("Pistol").roundLeft);
     }
 }
