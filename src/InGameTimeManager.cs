@@ -42,13 +42,13 @@ public class InGameTimeManager : MonoBehaviour {
 
     public enum DayPhase { Night, Dawn, Day, Dusk};
 
-    public Sprite[] DayTypeIcons; //Mod Update 2.
+    public Sprite[] DayTypeIcons;
 
     public void Initialize() {
 
-        SunLight = GM.Sky_SunLight;  //---Newly Added
-        MoonLight = GM.Sky_MoonLight; //---Newly Added
-        Rotation = GM.Sky_Pivot; //---Newly Added
+        SunLight = GM.Sky_SunLight;
+        MoonLight = GM.Sky_MoonLight;
+        Rotation = GM.Sky_Pivot;
 
         QuarterDay = DayCycleLength * 0.25f;
         HalfQuarterDay = DayCycleLength * 0.125f;
@@ -65,22 +65,21 @@ public class InGameTimeManager : MonoBehaviour {
         // Check what the current Phase is and create it accordingly.
         if (CurrentPhase == DayPhase.Dawn)
         {
-            ChangeDayTypeIcon(0); //Mod Update 2.
+            ChangeDayTypeIcon(0);
         }
         else if(CurrentPhase == DayPhase.Day){
-            ChangeDayTypeIcon(1); //Mod Update 2.
+            ChangeDayTypeIcon(1);
         }
         else if (CurrentPhase == DayPhase.Dusk)
         {
-            ChangeDayTypeIcon(2); //Mod Update 2.
+            ChangeDayTypeIcon(2);
         }
         else if (CurrentPhase == DayPhase.Night)
         {
-            ChangeDayTypeIcon(3); //Mod Update 2.
+            ChangeDayTypeIcon(3);
         }
     }
 
-    //Mod Update 2.
     private void ChangeDayTypeIcon(int Index) {
         if (DayTypeIcons.Length == 4) {
             IM.DayTypeIcon.sprite = DayTypeIcons[Index];
@@ -127,34 +126,34 @@ public class InGameTimeManager : MonoBehaviour {
 
     public void SetDawn()
     {
-        // 0 = Dawn Icon; Mod Update 2.
+        // 0 = Dawn Icon
         CurrentPhase = DayPhase.Dawn;
-        ChangeDayTypeIcon(0); //Mod Update 2.
+        ChangeDayTypeIcon(0);
     }
 
     public void SetDay()
     {
         SunLight.intensity = SunLightIntensity;
 
-        // 1 = Day Icon; Mod Update 2.
+        // 1 = Day Icon
         CurrentPhase = DayPhase.Day;
-        ChangeDayTypeIcon(1); //Mod Update 2.
+        ChangeDayTypeIcon(1);
     }
 
     public void SetDusk()
     {
-        // 2 = Dusk Icon; Mod Update 2.
+        // 2 = Dusk Icon
         CurrentPhase = DayPhase.Dusk;
-        ChangeDayTypeIcon(2); //Mod Update 2.
+        ChangeDayTypeIcon(2);
     }
 
     public void SetNight()
     {
         MoonLight.intensity = MoonLightIntensity;
 
-        // 3 = Night Icon; Mod Update 2.
+        // 3 = Night Icon
         CurrentPhase = DayPhase.Night;
-        ChangeDayTypeIcon(3); //Mod Update 2.
+        ChangeDayTypeIcon(3);
     }
 
     private void UpdateDayLight()

@@ -167,7 +167,7 @@ public class ResourceCollectionItem : MonoBehaviour {
 		}
     }
 
-    //========================================= Mod Update 2 - Functions for Pickup Items
+    //========================================= Functions for Pickup Items
 
     public void ResourcePickUp_Start()
     {
@@ -184,7 +184,7 @@ public class ResourceCollectionItem : MonoBehaviour {
         StartCoroutine("DisableObject");
     }
 
-    //========================================= From UTD 1.0 - Functions for Extraction Items
+    //========================================= Functions for Extraction Items
 
     public void ResourceExtraction(bool isLoading) {
 
@@ -219,7 +219,7 @@ public class ResourceCollectionItem : MonoBehaviour {
         StartCoroutine("DisableObject");
     }
 
-    //========================================= From UTD 1.0 - Functions for CutDown/DisintegrateItem Items
+    //========================================= Functions for CutDown/DisintegrateItem Items
 
     public void ApplyHitDamage(Transform WeaponTransform, PlayerAttackCheck.WeaponDamageType wdt)
     {
@@ -235,7 +235,7 @@ public class ResourceCollectionItem : MonoBehaviour {
             else {
 
                 transform.tag = "Untagged";
-                gameObject.layer = 24; //24-Mod Update 2.
+                gameObject.layer = 24;
 
                 if (TreeType == CutDownItemType.SingleMeshTree)
                 {
@@ -278,7 +278,7 @@ public class ResourceCollectionItem : MonoBehaviour {
             else {
 
                 transform.tag = "Untagged";
-                gameObject.layer = 24; //24-Mod Update 2.
+                gameObject.layer = 24;
 
                 TweenScale RockObject = gameObject.AddComponent<TweenScale>();
                 RockObject.ignoreTimeScale = false;
