@@ -92,10 +92,6 @@ public class GameManager : MonoBehaviour
     // Use this for initialization
     void Start() 
     {
-        PlayerPrefsX X = new PlayerPrefsX();
-
-   
-
         // While this inspector flag is set, every Start resets the first-time flags and unlock
         // progress.
         if(ResetBoolPlayerPrefs)

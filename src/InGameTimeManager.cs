@@ -195,7 +195,7 @@ public class InGameTimeManager : MonoBehaviour {
 
         WorldTimeHour = (int)((Mathf.Floor(CurrentCycleTime / DayCycleLength * HoursPerDay) + DawnTimeOffSet) % HoursPerDay);
 
-        Minutes = (int)Mathf.Floor((float)(CurrentCycleTime * (60f / TimePerHour))  % 60);
+        Minutes = (int)Mathf.Floor(CurrentCycleTime * (60f / TimePerHour) % 60);
 
         UpdateInventoryTime();
     }

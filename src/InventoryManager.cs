@@ -174,9 +174,9 @@ public class InventoryManager : MonoBehaviour
 
 	public void BuildInventory()
 	{
-        BPI_CSV_Content.IM_Root = GetComponent<InventoryManager>();
-        BPI_WSV_Content.IM_Root = GetComponent<InventoryManager>();
-        BPI_ASV_Content.IM_Root = GetComponent<InventoryManager>();
+        BPI_CSV_Content.IM_Root = this;
+        BPI_WSV_Content.IM_Root = this;
+        BPI_ASV_Content.IM_Root = this;
 
 		Instantiate_backPackResources();
         Instantiate_backPackItems();
@@ -334,13 +334,13 @@ public class InventoryManager : MonoBehaviour
             OnUseButtonPressed(ItemID, buttonType);
         });
 
-		if(buttonType == global::BackpackItem_Panel.ButtonItemType.ConsumableItem)
+		if(buttonType == BackpackItem_Panel.ButtonItemType.ConsumableItem)
 		{
 			BPSID_DP_Title.text = backPackItems.BPI_Consumables[ItemID].C_Name;
 			BPSID_DP_Description.text = backPackItems.BPI_Consumables[ItemID].C_Description;
 			BPSID_ItemIcon.sprite = backPackItems.BPI_Consumables[ItemID].C_Icon;
 		}
-		else if (buttonType == global::BackpackItem_Panel.ButtonItemType.WeaponItem)
+		else if (buttonType == BackpackItem_Panel.ButtonItemType.WeaponItem)
 		{
 			if(GM.AllWeapons[ItemID].GetComponent<PlayerWeaponScript>())
 			{

@@ -843,7 +843,7 @@ public class PlayerScript : MonoBehaviour {
 
         }
     }
-    public UnityEngine.GameObject swim_lineRenderer;
+    public GameObject swim_lineRenderer;
 
     void OnCollisionEnter(Collision col)
 	{
@@ -1000,7 +1000,7 @@ public class PlayerScript : MonoBehaviour {
     {
         if (col.GetComponent<TriggerActionScript_Old>())
         {
-            gm.currentAreaOfBreak = (col.GetComponent<TriggerActionScript_Old>());
+            gm.currentAreaOfBreak = col.GetComponent<TriggerActionScript_Old>();
         }
     }
 

@@ -104,7 +104,7 @@ public class ResourceCollectionItem : MonoBehaviour {
 
 		if(!gameObject.GetComponent<AudioSource>())
 		{
-			ObjectAudioSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			ObjectAudioSource = gameObject.AddComponent<AudioSource>();
 		}
 		else
 		{
@@ -230,7 +230,7 @@ public class ResourceCollectionItem : MonoBehaviour {
             {
                 ResourceHealth -= DamageAmount;
                 PlayRandomHitAudio();
-                ParticleSystem HitParticleEffect = Instantiate(HitParticle, WeaponTransform.position, WeaponTransform.rotation) as ParticleSystem;
+                Instantiate(HitParticle, WeaponTransform.position, WeaponTransform.rotation);
             }
             else {
 
@@ -262,7 +262,7 @@ public class ResourceCollectionItem : MonoBehaviour {
                 }
 
                 ObjectAudioSource.PlayOneShot(FinalHitAudio);
-                ParticleSystem FinalHitParticleEffect = Instantiate(FinalHitParticle, WeaponTransform.position, WeaponTransform.rotation) as ParticleSystem;
+                Instantiate(FinalHitParticle, WeaponTransform.position, WeaponTransform.rotation);
 
                 StartCoroutine("DisableObject");
             }
@@ -273,7 +273,7 @@ public class ResourceCollectionItem : MonoBehaviour {
             {
                 ResourceHealth -= DamageAmount;
                 PlayRandomHitAudio();
-                ParticleSystem HitParticleEffect = Instantiate(HitParticle, WeaponTransform.position, WeaponTransform.rotation) as ParticleSystem;
+                Instantiate(HitParticle, WeaponTransform.position, WeaponTransform.rotation);
             }
             else {
 
@@ -286,7 +286,7 @@ public class ResourceCollectionItem : MonoBehaviour {
                 RockObject.to = new Vector3(0, 0, 0);
                 
                 ObjectAudioSource.PlayOneShot(FinalHitAudio);
-                ParticleSystem FinalHitParticleEffect = Instantiate(FinalHitParticle, transform.position, transform.rotation) as ParticleSystem;
+                Instantiate(FinalHitParticle, transform.position, transform.rotation);
 
                 StartCoroutine("DisableObject");
             }

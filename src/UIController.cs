@@ -177,7 +177,6 @@ public class UIController : MonoBehaviour
 
     void Start()
     {
-		PlayerPrefsX X = new PlayerPrefsX();
 		Time.timeScale = 0F;
 		gm = GameObject.Find("GameManager").GetComponent<GameManager>();
 		isSteering = true;
