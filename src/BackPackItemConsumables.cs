@@ -41,20 +41,20 @@ public class BackPackItemConsumables
 		element.SetAttribute("description", "" + C_Description);
 		element.SetAttribute("quantity", C_Quanity.ToString());
 		
-		XmlElement element3 = d.CreateElement("Effect");
-		element3.SetAttribute("name", "Health");
-		element3.SetAttribute("amount",HealthIncreaseValue.ToString());
-		element.AppendChild(element3);
+		XmlElement healthEffect = d.CreateElement("Effect");
+		healthEffect.SetAttribute("name", "Health");
+		healthEffect.SetAttribute("amount",HealthIncreaseValue.ToString());
+		element.AppendChild(healthEffect);
 
-		XmlElement element4 = d.CreateElement("Effect");
-		element4.SetAttribute("name", "Hunger");
-		element4.SetAttribute("amount",HungerDecreaseValue.ToString());
-		element.AppendChild(element4);
+		XmlElement hungerEffect = d.CreateElement("Effect");
+		hungerEffect.SetAttribute("name", "Hunger");
+		hungerEffect.SetAttribute("amount",HungerDecreaseValue.ToString());
+		element.AppendChild(hungerEffect);
 
-		XmlElement element5 = d.CreateElement("Effect");
-		element5.SetAttribute("name", "Thirst");
-		element5.SetAttribute("amount",ThirstDecreaseValue.ToString());
-		element.AppendChild(element5);
+		XmlElement thirstEffect = d.CreateElement("Effect");
+		thirstEffect.SetAttribute("name", "Thirst");
+		thirstEffect.SetAttribute("amount",ThirstDecreaseValue.ToString());
+		element.AppendChild(thirstEffect);
 
 
 		parent.AppendChild(element);

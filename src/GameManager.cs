@@ -499,29 +499,29 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void StoreAllWeapons()
     {
-        int x = 0;
+        int weaponID = 0;
         for (int i = 0; i < PS.MeleeWeaponMeshes.Length; i++)
         {
             AllWeapons.Add(PS.MeleeWeaponMeshes[i].gameObject);
 
-            PS.MeleeWeaponMeshes[i].W_ID = x;
-            x++;
+            PS.MeleeWeaponMeshes[i].W_ID = weaponID;
+            weaponID++;
         }
 
         for (int i = 0; i < PS.RangedWeaponMeshes.Length; i++)
         {
             AllWeapons.Add(PS.RangedWeaponMeshes[i].gameObject);
 
-            PS.RangedWeaponMeshes[i].W_ID = x;
-            x++;
+            PS.RangedWeaponMeshes[i].W_ID = weaponID;
+            weaponID++;
         }
 
         for (int i = 0; i < PS.ThrowWeaponPrefabs.Length; i++)
         {
             AllWeapons.Add(PS.ThrowWeaponPrefabs[i].gameObject);
 
-            PS.ThrowWeaponPrefabs[i].W_ID = x;
-            x++;
+            PS.ThrowWeaponPrefabs[i].W_ID = weaponID;
+            weaponID++;
         }
 
     }

@@ -34,26 +34,26 @@ public class BackPackItems
 
 	public void Save(XmlDocument d, XmlElement parent)
 	{
-		XmlElement element = d.CreateElement("Consumables");
+		XmlElement consumables = d.CreateElement("Consumables");
 		foreach(BackPackItemConsumables item in BPI_Consumables)
 		{
-			item.Save(d, element);
+			item.Save(d, consumables);
 		}
-		parent.AppendChild(element);
+		parent.AppendChild(consumables);
 
-		XmlElement element2 = d.CreateElement("Weapons");
+		XmlElement weapons = d.CreateElement("Weapons");
 		foreach(BackPackItemWeapons item in BPI_Weapons)
 		{
-			item.Save(d, element2);
+			item.Save(d, weapons);
 		}
-		parent.AppendChild(element2);
+		parent.AppendChild(weapons);
 
-		XmlElement element3 = d.CreateElement("Ammunitions");
+		XmlElement ammunitions = d.CreateElement("Ammunitions");
 		foreach(BackPackItemAmmo item in BPI_Ammo)
 		{
-			item.Save(d, element3);
+			item.Save(d, ammunitions);
 		}
-		parent.AppendChild(element3);
+		parent.AppendChild(ammunitions);
 	}
 
 	public void Load(XmlElement ele, BackpackItem_Content bpi_csv_content, BackpackItem_Content bpi_wsv_content, BackpackItem_Content bpi_asv_content, GameManager GM)
@@ -575,17 +575,17 @@ public class InventoryManager : MonoBehaviour
 
 	public void Save(XmlDocument d, XmlElement parent)
 	{
-		XmlElement element = d.CreateElement("Backpack");
-		XmlElement element2 = d.CreateElement("Resources");
+		XmlElement backpack = d.CreateElement("Backpack");
+		XmlElement resources = d.CreateElement("Resources");
 		foreach(BackPackResources bpr in backPackResources)
 		{	
-			bpr.Save(d, element2);
+			bpr.Save(d, resources);
 		}
-		element.AppendChild(element2);
-		XmlElement element3 = d.CreateElement("Items");
-		backPackItems.Save(d, element3);
-		element.AppendChild(element3);
-		parent.AppendChild(element);
+		backpack.AppendChild(resources);
+		XmlElement items = d.CreateElement("Items");
+		backPackItems.Save(d, items);
+		backpack.AppendChild(items);
+		parent.AppendChild(backpack);
 	}
 
 	public void Load(XmlElement ele)

@@ -39,7 +39,7 @@ public class MapManager : MonoBehaviour
     public Text LDP_CP_Text;
     public EasyTween CreditsPanel;
 
-    #region MapChecker
+    #region Travel
 
     void Start()
     {
@@ -223,7 +223,7 @@ public class MapManager : MonoBehaviour
 
     #endregion
 
-    #region MapCheckerOrAnotherStruct
+    #region MenuLinks
 
     public void ReplayCutScene()
     {

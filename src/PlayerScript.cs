@@ -365,22 +365,22 @@ public class PlayerScript : MonoBehaviour {
 
     public void CheckDistance()
     {
-        foreach (GameObject enemies in enemiesInSight.ToArray())
+        foreach (GameObject enemy in enemiesInSight.ToArray())
         {
-            if (!enemies.GetComponent<EnemyAI_Alternate>().isDead)
+            if (!enemy.GetComponent<EnemyAI_Alternate>().isDead)
             {
-                float distance = Vector3.Distance(enemies.transform.position, _transform.position);
+                float distance = Vector3.Distance(enemy.transform.position, _transform.position);
 
                 if (distance < closestDistance)
                 {
                     closestDistance = distance;
-                    currentFireTarget = enemies;
+                    currentFireTarget = enemy;
                 }
             }
             else
             {
-                enemiesInSight.RemoveAt(enemiesInSight.IndexOf(enemies));
-                if (currentFireTarget == enemies) currentFireTarget = null;
+                enemiesInSight.RemoveAt(enemiesInSight.IndexOf(enemy));
+                if (currentFireTarget == enemy) currentFireTarget = null;
             }
 
         }

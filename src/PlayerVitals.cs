@@ -177,15 +177,15 @@ public class PlayerVitals : MonoBehaviour
 
     public void Save(XmlDocument d, XmlElement parent)
     {
-        XmlElement ele = d.CreateElement("HealthValue");
-        ele.SetAttribute("value", vCScript.currentHealth.ToString());
-        parent.AppendChild(ele);
-        XmlElement ele1 = d.CreateElement("HungerValue");
-        ele1.SetAttribute("value", CurrentHungerLevel.ToString());
-        parent.AppendChild(ele1);
-        XmlElement ele2 = d.CreateElement("ThirstValue");
-        ele2.SetAttribute("value", CurrentThirstLevel.ToString());
-        parent.AppendChild(ele2);
+        XmlElement healthElement = d.CreateElement("HealthValue");
+        healthElement.SetAttribute("value", vCScript.currentHealth.ToString());
+        parent.AppendChild(healthElement);
+        XmlElement hungerElement = d.CreateElement("HungerValue");
+        hungerElement.SetAttribute("value", CurrentHungerLevel.ToString());
+        parent.AppendChild(hungerElement);
+        XmlElement thirstElement = d.CreateElement("ThirstValue");
+        thirstElement.SetAttribute("value", CurrentThirstLevel.ToString());
+        parent.AppendChild(thirstElement);
     }
 
     public void Load(XmlElement ele)

@@ -183,12 +183,12 @@ public class UIController : MonoBehaviour
 
         Cursor.visible = true;  //Need this for shooting
 
-	    if (!gm.isCutSceneLevel && !gm.isHomeBaseLevel) StartCoroutine("StartingShashka");
+	    if (!gm.isCutSceneLevel && !gm.isHomeBaseLevel) StartCoroutine("StartingLevel");
 		else if (gm.isCutSceneLevel) StartCoroutine("StartCutSceneLevel");
 		else if (gm.isHomeBaseLevel) StartCoroutine("StartHomeBaseLevel");
     }
 
-	public IEnumerator StartingShashka()
+	public IEnumerator StartingLevel()
 	{
 		yield return new WaitForSeconds(1.5f);
 
@@ -395,7 +395,7 @@ public class UIController : MonoBehaviour
 			yield return new WaitForSeconds(1f);
 			gm.HBCutSceneHolder.SetActive(false);
 			CutSceneBlackBars.SetActive(false);
-			StartCoroutine("StartingShashka");
+			StartCoroutine("StartingLevel");
 		}
 		else
 		{
